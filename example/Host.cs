@@ -24,13 +24,13 @@ public static class Host
         if (words.Length == 0)
             return;
         string command = words[0] + "/" + words.Length;
-        if (line.StartsWith("scene shop") && words.Length == 2)
+        if (command == "scene/2" && words[1] == "shop")
             Scenes.Shop();
-        else if (line.StartsWith("scene game") && words.Length == 2)
+        else if (command == "scene/2" && words[1] == "game")
             Scenes.Game();
         else if (command == "show/1")
-            foreach ((GameObject root, int index) in EngineLoop.Roots().Select((root, index) => (root, index)))
-                Show(root, index, "");
+            foreach (GameObject root in EngineLoop.Roots())
+                Show(root);
         else if (command == "wait/2" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
             EngineLoop.Run(seconds);
         else if (command == "drag/4" && words[2] == "onto")
@@ -45,11 +45,11 @@ public static class Host
             if (target == null)
                 return;
             if (words[0] == "show")
-                Show(target, Siblings(target).IndexOf(target), "");
+                Show(target);
             else if (words[0] == "click")
                 Click(target);
             else
-                Send(target, words[0] == "press" ? target.GetComponent<UiEvents>()?.down : target.GetComponent<UiEvents>()?.up);
+                Pointer(target, words[0] == "press");
         }
         else
             Console.WriteLine("Unknown command: " + line);
@@ -101,12 +101,15 @@ public static class Host
         EngineLoop.Step();
     }
 
-    static void Send(GameObject target, string method)
+    /// <summary>Pointer down or up, where an EventTrigger wires them.</summary>
+    static void Pointer(GameObject target, bool down)
     {
+        UiEvents events = target.GetComponent<UiEvents>();
+        string method = events == null ? null : down ? events.down : events.up;
         if (method == null)
             Console.WriteLine(target.name + " takes no pointer down or up");
         else
-            EngineLoop.Call(target.GetComponent<UiEvents>().target, method);
+            EngineLoop.Call(events.target, method);
     }
 
     /// <summary>Begin drag, drag, drop on the target and end drag, as the EventSystem sends them.</summary>
@@ -131,7 +134,7 @@ public static class Host
     }
 
     /// <summary>The active objects as an indented tree, with what the player sees of each.</summary>
-    static void Show(GameObject shown, int index, string indent)
+    static void Show(GameObject shown, string indent = "")
     {
         if (!shown.activeSelf)
             return;
@@ -152,10 +155,9 @@ public static class Host
         Vector3 position = shown.transform.position;
         if (shown.transform.parent == null && position.sqrMagnitude > 0)
             seen += string.Format(CultureInfo.InvariantCulture, " at ({0:0.#}, {1:0.#}, {2:0.#})", position.x, position.y, position.z);
-        Console.WriteLine(indent + index + " " + shown.name + seen);
-        List<GameObject> children = Children(shown.transform);
-        for (int i = 0; i < children.Count; i++)
-            Show(children[i], i, indent + "  ");
+        Console.WriteLine(indent + Siblings(shown).IndexOf(shown) + " " + shown.name + seen);
+        foreach (Transform child in shown.transform)
+            Show(child.gameObject, indent + "  ");
     }
 
     static string Name(Color color)

@@ -101,28 +101,25 @@ public class MapGenerator : MonoBehaviour
     {
         int[,] distances = new int[columns, rows];
         Queue<int[]> queue = new Queue<int[]>();
-        for (int x = 0; x < columns; x++)
+        void Reach(int x, int y, int distance)
         {
-            for (int y = 0; y < rows; y++)
+            if (distances[x, y] == -1 && tiles[x, y].getTower() == null && !(x == blockedX && y == blockedY))
             {
-                bool free = tiles[x, y].getTower() == null && !(x == blockedX && y == blockedY);
-                distances[x, y] = free && y == rows - 1 ? 0 : -1;
-                if (distances[x, y] == 0)
-                    queue.Enqueue(new[] { x, y });
+                distances[x, y] = distance;
+                queue.Enqueue(new[] { x, y });
             }
         }
+
+        for (int x = 0; x < columns; x++)
+            for (int y = 0; y < rows; y++)
+                distances[x, y] = -1;
+        for (int x = 0; x < columns; x++)
+            Reach(x, rows - 1, 0);
         while (queue.Count > 0)
         {
             int[] tile = queue.Dequeue();
             foreach (int[] step in Neighbours(tile[0], tile[1]))
-            {
-                int nx = step[0], ny = step[1];
-                if (distances[nx, ny] == -1 && tiles[nx, ny].getTower() == null && !(nx == blockedX && ny == blockedY))
-                {
-                    distances[nx, ny] = distances[tile[0], tile[1]] + 1;
-                    queue.Enqueue(step);
-                }
-            }
+                Reach(step[0], step[1], distances[tile[0], tile[1]] + 1);
         }
         return distances;
     }
