@@ -30,11 +30,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
             => (T)Clone(original, parent, worldPositionStays);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = (T)Clone(original, null, false);
-            (copy as GameObject).transform.position = position;
-            return copy;
-        }
+            => (T)Clone(original, null, false, position);
 
         /// <summary>Carried out at the end of the current frame.</summary>
         public static void Destroy(Object obj) => EngineLoop.pendingDestroy.Add(obj);
@@ -42,7 +38,7 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object
             => EngineLoop.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
 
-        static Object Clone(Object original, Transform parent, bool worldPositionStays)
+        static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position = null)
         {
             if (original is ScriptableObject)
             {
@@ -64,6 +60,8 @@ namespace UnityEngine
             }
             if (parent != null)
                 root.transform.SetParent(parent, worldPositionStays);
+            if (position != null)
+                root.transform.position = position.Value;
             EngineLoop.Awaken(root);
             return root;
         }
