@@ -444,7 +444,7 @@ namespace UnityEngine
         }
 
         static List<MonoBehaviour> FindAll()
-            => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+            => Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToList();
 
         static void DestroyNow(GameObject gameObject)
         {

@@ -160,7 +160,7 @@ public class GameTests
     {
         Run("scene game");
         PlaceTower(3, 5);
-        Run("click " + "Tower(Clone)");
+        Run("click Tower(Clone)");
         Assert.Equal("15", Label("Canvas/LevelUpPanel/Price"));
 
         Run("click Canvas/LevelUpPanel/UpgradeButton");
