@@ -22,11 +22,11 @@ public class DeckSummonDisplay : MonoBehaviour
         // rather than a child.
         Image background = item.GetComponentInChildren<Image>();
         if (background != null){
+            // Every slot gets its deck index; only filled slots get a summon, and an empty slot is
+            // greyed.
+            item.GetComponent<ShopItemClick>().SetDeckIndex(i);
             if(deck.summons.Count > i){
-                // Only filled slots get a summon and deck index; an empty slot keeps the index
-                // default of ShopItemClick and is greyed.
                 item.GetComponent<ShopItemClick>().setSummon(deck.summons[i]);
-                item.GetComponent<ShopItemClick>().SetDeckIndex(i);
             }else{
                 background.color = Color.grey;
 

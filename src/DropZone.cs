@@ -21,8 +21,8 @@ public class DropZone : MonoBehaviour, IDropHandler
             if (draggable != null)
             {
                 ShopItemClick shopItemClickDrag = eventData.pointerDrag.GetComponent<ShopItemClick>();
-                // The slot index comes from SetDeckIndex; writing to it with no summons loaded can
-                // be out of range.
+                // The slot index comes from SetDeckIndex; a drop on an empty slot adds the summon
+                // to the deck.
                 int thiDeckIndex = shopItemClick.GetDeckIndex();                
                 ScriptableSummon summonDrag = shopItemClickDrag.GetSummon();
 
@@ -33,7 +33,10 @@ public class DropZone : MonoBehaviour, IDropHandler
                 {
                     DeckSummonDisplay deckSummonDisplay = summonViewer.GetComponent<DeckSummonDisplay>();
                     // Edits the shared deck asset, so the change reaches every user of the deck.
-                    deckSummonDisplay.deck.summons[thiDeckIndex] = summonDrag;
+                    if (thiDeckIndex < deckSummonDisplay.deck.summons.Count)
+                        deckSummonDisplay.deck.summons[thiDeckIndex] = summonDrag;
+                    else
+                        deckSummonDisplay.deck.summons.Add(summonDrag);
                     deckSummonDisplay.RePopulateDeck();
                 }                   
             }

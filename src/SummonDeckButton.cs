@@ -52,7 +52,7 @@ public class SummonDeckButton : MonoBehaviour
     public void SpawnEnemy(){
         // Gold is checked before it is spent, so a purchase never makes gold negative; income
         // rises by the summon's income on each spawn.
-        if(playerManager.CurrentGold >= summon.cost){
+        if(summon != null && playerManager.CurrentGold >= summon.cost){
             playerManager.DecreaseGold(summon.cost);
             playerManager.IncreaseIncome(summon.income);
             mapEnemy.SpawnEnemy(summon);

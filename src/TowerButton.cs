@@ -20,9 +20,9 @@ public class TowerButton : MonoBehaviour
     void Start()
     {
         GameObject mapObject = GameObject.Find("MapGen");
-        playerManager = mapObject.GetComponent<PlayerManager>();
         if (mapObject != null)
         {
+            playerManager = mapObject.GetComponent<PlayerManager>();
             map = mapObject.GetComponent<MapGenerator>();
         }
 
@@ -53,6 +53,7 @@ public class TowerButton : MonoBehaviour
         {
 
             GameObject selectedTile = map.getSelectedTile();
+            if (selectedTile == null) return;
 
             TileClick tile = selectedTile.GetComponent<TileClick>();
             int posY = tile.GetPosY();

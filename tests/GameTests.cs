@@ -70,6 +70,9 @@ public class GameTests
         Assert.Equal(new[] { "Bat", "Orc", "" }, Children("Canvas/SummonDeckViewer").Select(s => s.GetComponentInChildren<Text>().text));
         Assert.Equal(Vector3.zero, dragged.transform.localPosition);
         Assert.Equal(1f, dragged.GetComponent<CanvasGroup>().alpha);
+
+        Run("drag Canvas/ShopSummons/0 onto Canvas/SummonDeckViewer/2");
+        Assert.Equal(new[] { "Bat", "Orc", "Goblin" }, Children("Canvas/SummonDeckViewer").Select(s => s.GetComponentInChildren<Text>().text));
     }
 
     [Fact]
@@ -117,7 +120,12 @@ public class GameTests
     [Fact]
     public void PlacingATowerOnTheSelectedTileTakesItsCost()
     {
-        Run("scene game");
+        System.IO.TextWriter console = System.Console.Out, log = new System.IO.StringWriter();
+        System.Console.SetOut(log);
+        Run("scene game", "click Canvas/TowerButton1");
+        System.Console.SetOut(console);
+        Assert.DoesNotContain("Error", log.ToString());
+        Assert.Equal("50", Label("Canvas/Gold"));
         PlaceTower(3, 5);
         Assert.Equal(new Vector3(3, 0, 5), Tile(3, 5).getTower().transform.position);
         Assert.Equal("40", Label("Canvas/Gold"));
