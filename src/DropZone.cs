@@ -23,7 +23,7 @@ public class DropZone : MonoBehaviour, IDropHandler
                 ShopItemClick shopItemClickDrag = eventData.pointerDrag.GetComponent<ShopItemClick>();
                 // The slot index comes from SetDeckIndex; a drop on an empty slot adds the summon
                 // to the deck.
-                int thiDeckIndex = shopItemClick.GetDeckIndex();                
+                int thisDeckIndex = shopItemClick.GetDeckIndex();                
                 ScriptableSummon summonDrag = shopItemClickDrag.GetSummon();
 
                 // Finds the display by object name, so renaming "SummonDeckViewer" silently
@@ -33,8 +33,8 @@ public class DropZone : MonoBehaviour, IDropHandler
                 {
                     DeckSummonDisplay deckSummonDisplay = summonViewer.GetComponent<DeckSummonDisplay>();
                     // Edits the shared deck asset, so the change reaches every user of the deck.
-                    if (thiDeckIndex < deckSummonDisplay.deck.summons.Count)
-                        deckSummonDisplay.deck.summons[thiDeckIndex] = summonDrag;
+                    if (thisDeckIndex < deckSummonDisplay.deck.summons.Count)
+                        deckSummonDisplay.deck.summons[thisDeckIndex] = summonDrag;
                     else
                         deckSummonDisplay.deck.summons.Add(summonDrag);
                     deckSummonDisplay.RePopulateDeck();

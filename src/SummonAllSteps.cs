@@ -41,9 +41,9 @@ public class SummonAllSteps : MonoBehaviour
         GameObject modifierContainer = Instantiate(modifierContainerPrefab, transform, false);
         modifierContainer.transform.SetParent(transform, false);
 
-        RectTransform other = modifierContainer.GetComponent<RectTransform>();
+        RectTransform containerRect = modifierContainer.GetComponent<RectTransform>();
         // Block n sits at y = -n*450. Example: the third tier (index 2) sits at -900.
-        other.anchoredPosition = new Vector2(other.anchoredPosition.x, index * -1 * (elementHeight + spacing));
+        containerRect.anchoredPosition = new Vector2(containerRect.anchoredPosition.x, index * -1 * (elementHeight + spacing));
         
         rectScrollContainer.sizeDelta = new Vector2(rectScrollContainer.sizeDelta.x, 5400);
 

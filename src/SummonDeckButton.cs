@@ -104,12 +104,12 @@ public class SummonDeckButton : MonoBehaviour
         if(playerManager.CurrentGold >= summon.cost && summon.upgrades.Count > 0){
             playerManager.DecreaseGold(summon.cost);
 
-            ScriptableSummon oldTower = summon;
+            ScriptableSummon oldSummon = summon;
             // The next tier becomes the current summon, and its upgrades list is set to the
             // remaining tiers. Example: with tiers [A,B,C], the summon becomes A and its upgrades
             // become [B,C].
-            summon = Instantiate(oldTower.upgrades[0]);
-            summon.upgrades = oldTower.upgrades.Skip(1).ToList<SummonUpgrade>();
+            summon = Instantiate(oldSummon.upgrades[0]);
+            summon.upgrades = oldSummon.upgrades.Skip(1).ToList<SummonUpgrade>();
 
 
             SetUI();

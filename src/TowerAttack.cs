@@ -12,7 +12,7 @@ public class TowerAttack : MonoBehaviour
     private int attackDamage = 2;
     private float attackCooldown = 2f;
     private float lastAttackTime;
-    private ScriptableTower TowerDefinition;
+    private ScriptableTower towerDefinition;
 
     private Monster currentTarget;
     private PlayerManager playerParent;
@@ -20,7 +20,7 @@ public class TowerAttack : MonoBehaviour
 
     public void setScriptableTower(ScriptableTower nTowerDefinition)
     {
-        TowerDefinition = nTowerDefinition;
+        towerDefinition = nTowerDefinition;
         attackDamage = nTowerDefinition.attackDamage;
         attackCooldown = nTowerDefinition.attackCooldown;
         attackRange = nTowerDefinition.attackRange;
@@ -30,7 +30,7 @@ public class TowerAttack : MonoBehaviour
     {
         // Returns a new copy on every call, so callers can change it without affecting this
         // tower's definition.
-        return Instantiate(TowerDefinition);
+        return Instantiate(towerDefinition);
     }
 
     public void setPlayerParent(PlayerManager nParent)
@@ -114,7 +114,7 @@ public class TowerAttack : MonoBehaviour
         ProjectileMovement movement = projectile.GetComponent<ProjectileMovement>();
         if (movement != null)
         {
-            movement.SetSpell(TowerDefinition.spell);
+            movement.SetSpell(towerDefinition.spell);
             movement.SetTarget(targetMonster, attackDamage);
             movement.SetTowerParent(GetComponent<TowerAttack>());
             // Each projectile gets its own subscription, so every kill calls MonsterKilled on the
