@@ -71,8 +71,6 @@ public class PanelInfo : MonoBehaviour
         this.gameObject.SetActive(true);
 
         if(viewUpgrade){
-            Sprite originalIcon = towerDefinition.towerIcon;
-
             // 1. Destroy Everything if it exists
             foreach (Transform child in upgradeContainer.transform)
             {
@@ -122,8 +120,6 @@ public class PanelInfo : MonoBehaviour
         this.gameObject.SetActive(true);
 
         if(viewUpgrade){
-            Sprite originalIcon = summonDefinition.summonIcon;
-
             // 1. Destroy Everything if it exists
             foreach (Transform child in upgradeContainer.transform)
             {

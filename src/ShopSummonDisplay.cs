@@ -30,7 +30,6 @@ public class ShopSummonDisplay : MonoBehaviour
             summonItemInstance.GetComponent<ShopItemClick>().setSummon (summon);
             // The item prefab needs a direct child named "Icon" with an Image.
             Image iconImage = summonItemInstance.transform.Find("Icon").GetComponent<Image>();
-            Image HighlightImage = summonItemInstance.GetComponentInChildren<Image>();
 
             if (iconImage != null )
             {

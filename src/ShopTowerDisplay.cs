@@ -29,7 +29,6 @@ public class ShopTowerDisplay : MonoBehaviour
             towerItemInstance.GetComponent<ShopItemClick>().setTower(tower);
             // The item prefab needs a direct child named "Icon" with an Image.
             Image iconImage = towerItemInstance.transform.Find("Icon").GetComponent<Image>();
-            Image HighlightImage = towerItemInstance.GetComponentInChildren<Image>();
 
             if (iconImage != null )
             {

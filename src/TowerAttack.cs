@@ -116,7 +116,7 @@ public class TowerAttack : MonoBehaviour
         {
             movement.SetSpell(towerDefinition.spell);
             movement.SetTarget(targetMonster, attackDamage);
-            movement.SetTowerParent(GetComponent<TowerAttack>());
+            movement.SetTowerParent(this);
             // Each projectile gets its own subscription, so every kill calls MonsterKilled on the
             // tower that fired it.
             movement.OnKillMonster += MonsterKilled;
@@ -126,8 +126,7 @@ public class TowerAttack : MonoBehaviour
 
     public void MonsterKilled(Monster monster)
     {
-        ScriptableSummon Definition = monster.GetDefinition();
         // A kill pays half the monster's summon cost, using integer division: a cost of 5 pays 2.
-        playerParent.CurrentGold += Definition.cost / 2;
+        playerParent.CurrentGold += monster.GetDefinition().cost / 2;
     }
 }

@@ -62,7 +62,7 @@ public class TowerButton : MonoBehaviour
             
             // Checks run in order: path blocked, then edge rows, then a monster on the tile, then
             // gold. The first check that fails shows its toast and stops placement.
-            if (map.GetComponent<MapGenerator>().PathIsBlocked(posX, posY))
+            if (map.PathIsBlocked(posX, posY))
             {
                 ToastManager.Instance.ShowToast("Vous ne pouvez pas bloquer le chemin", 2f);
                 tile.UnselectTile();
