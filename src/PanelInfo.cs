@@ -71,7 +71,7 @@ public class PanelInfo : MonoBehaviour
         this.gameObject.SetActive(true);
 
         if(viewUpgrade){
-            // 1. Destroy Everything if it exists
+            // Destroy everything if it exists
             foreach (Transform child in upgradeContainer.transform)
             {
                 // Children are destroyed at the end of the frame, so the new cards are added next
@@ -120,7 +120,7 @@ public class PanelInfo : MonoBehaviour
         this.gameObject.SetActive(true);
 
         if(viewUpgrade){
-            // 1. Destroy Everything if it exists
+            // Destroy everything if it exists
             foreach (Transform child in upgradeContainer.transform)
             {
                 Destroy(child.gameObject);

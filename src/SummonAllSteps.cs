@@ -54,7 +54,6 @@ public class SummonAllSteps : MonoBehaviour
 
     private void ResetScrollPosition()
     {
-        // 3. Reset Scroll Position
         ScrollRect scrollRect = GetComponent<ScrollRect>();
         // 1 is the top of the ScrollRect, so the first tier is visible.
         scrollRect.verticalNormalizedPosition = 1;  // Scroll to top (1 means top, 0 means bottom)
