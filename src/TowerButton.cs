@@ -76,7 +76,7 @@ public class TowerButton : MonoBehaviour
                 // Unlike the other refusals, this one leaves the tile selected.
                 ToastManager.Instance.ShowToast("Un monstre est déjà présent sur la case", 2f);
             }
-            else if (selectedTile != null)
+            else
             {
                 Vector3 tilePosition = selectedTile.transform.position;
                 if(userDeck != null && userDeck.towers.Count > deckSlot - 1)
